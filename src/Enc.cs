@@ -4,7 +4,7 @@ using System.Text;
 using System.Security.Cryptography;
 using System.IO;
 
-class Enc
+public class Enc
 {
     private string str;     //処理対象文字列
     private string key;     //暗号鍵

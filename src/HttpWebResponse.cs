@@ -6,7 +6,7 @@ using System.Net;
 using System.Windows.Forms;
 using System.Web;
 
-class HttpWebResponse
+public class HttpWebResponse
 {
     private string url;
 

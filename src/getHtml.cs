@@ -5,7 +5,7 @@ using System.Net;
 using System.Windows.Forms;
 using System.Web;
 
-class getHtml
+public class getHtml
 {
     private string url;
 
