@@ -37,26 +37,33 @@ public class HttpWebResponse
         System.Net.HttpWebResponse webres =
             (System.Net.HttpWebResponse)webreq.GetResponse();
 
-        //応答データを受信するためのStreamを取得
-        System.IO.Stream st = webres.GetResponseStream();
-        //Streamを読み込むためのStreamReaderを作成
-        System.IO.StreamReader sr = new System.IO.StreamReader(st,
-            System.Text.Encoding.GetEncoding("Shift-JIS"));
-        //受信したHTMLデータを表示
-        Console.WriteLine(sr.ReadToEnd());
-        Console.WriteLine(@"--------------------------------------------------");
-        Console.WriteLine("\tCharacterSet :\t{0}", webres.CharacterSet);
-        Console.WriteLine("\tContentEncoding :\t{0}", webres.ContentEncoding);
-        Console.WriteLine("\tContentLength :\t{0}", webres.ContentLength);
-        Console.WriteLine("\tLastModified :\t{0}", webres.LastModified);
-        Console.WriteLine("\tMethod :\t{0}", webres.Method);
-        Console.WriteLine("\tProtocolVersion :\t{0}", webres.ProtocolVersion);
-        Console.WriteLine("\tResponseUri :\t{0}", webres.ResponseUri);
-        Console.WriteLine("\tServer :\t{0}", webres.Server);
-        Console.WriteLine("\tStatusCode :\t{0}", webres.StatusCode);
-        Console.WriteLine("\tStatusDescription :\t{0}", webres.StatusDescription);
-        webres.Close();
-        return webres.StatusDescription.ToString();
+        try
+        {
+            //応答データを受信するためのStreamを取得
+            System.IO.Stream st = webres.GetResponseStream();
+            //Streamを読み込むためのStreamReaderを作成
+            System.IO.StreamReader sr = new System.IO.StreamReader(st,
+                System.Text.Encoding.GetEncoding("Shift-JIS"));
+            //受信したHTMLデータを表示
+            Console.WriteLine(sr.ReadToEnd());
+            Console.WriteLine(@"--------------------------------------------------");
+            Console.WriteLine("\tCharacterSet :\t{0}", webres.CharacterSet);
+            Console.WriteLine("\tContentEncoding :\t{0}", webres.ContentEncoding);
+            Console.WriteLine("\tContentLength :\t{0}", webres.ContentLength);
+            Console.WriteLine("\tLastModified :\t{0}", webres.LastModified);
+            Console.WriteLine("\tMethod :\t{0}", webres.Method);
+            Console.WriteLine("\tProtocolVersion :\t{0}", webres.ProtocolVersion);
+            Console.WriteLine("\tResponseUri :\t{0}", webres.ResponseUri);
+            Console.WriteLine("\tServer :\t{0}", webres.Server);
+            Console.WriteLine("\tStatusCode :\t{0}", webres.StatusCode);
+            Console.WriteLine("\tStatusDescription :\t{0}", webres.StatusDescription);
+            return webres.StatusDescription.ToString();
+        }
+        finally
+        {
+            //例外のときも応答を閉じる
+            webres.Close();
+        }
     }
 
 }

@@ -42,16 +42,24 @@ public class getHtml
             //サーバーからの応答を受信するための HttpWebResponse
             WebResponse res = req.GetResponse();
 
-            //HTML を受信するための Stream
-            Stream st = res.GetResponseStream();
+            try
+            {
+                //HTML を受信するための Stream
+                Stream st = res.GetResponseStream();
 
-            //受信したHTMLを読み込む
-            StreamReader sr = new StreamReader(st, enc);
+                //受信したHTMLを読み込む
+                StreamReader sr = new StreamReader(st, enc);
 
-            string retStr = sr.ReadToEnd();
+                string retStr = sr.ReadToEnd();
 
-            sr.Close();
-            return retStr;
+                sr.Close();
+                return retStr;
+            }
+            finally
+            {
+                //例外のときも応答を閉じる
+                res.Close();
+            }
         }
         catch
         {

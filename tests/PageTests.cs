@@ -34,6 +34,8 @@ public class PageTests
             HttpListenerContext context = listener.GetContext();
             byte[] body = enc.GetBytes(html);
             context.Response.ContentType = "text/html; charset=" + enc.WebName;
+            //接続を使い回さない(MonoではStopが次の空の応答を書き足すことがある)
+            context.Response.KeepAlive = false;
             context.Response.ContentLength64 = body.Length;
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();
