@@ -57,7 +57,7 @@ public class HttpWebResponse
             Console.WriteLine("\tServer :\t{0}", webres.Server);
             Console.WriteLine("\tStatusCode :\t{0}", webres.StatusCode);
             Console.WriteLine("\tStatusDescription :\t{0}", webres.StatusDescription);
-            return webres.StatusDescription.ToString();
+            return webres.StatusDescription;
         }
         finally
         {
