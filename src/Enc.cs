@@ -64,14 +64,14 @@ public class Enc
         byte[] encrypted = Convert.FromBase64String(str);
 
         // 変換されたbyte配列を復号化
-        MemoryStream msEncrypt = new MemoryStream(encrypted);
+        MemoryStream msDecrypt = new MemoryStream(encrypted);
         ICryptoTransform decryptor = des.CreateDecryptor();
-        CryptoStream csEncrypt = new CryptoStream(msEncrypt, decryptor, CryptoStreamMode.Read);
-        StreamReader srEncrypt = new StreamReader(csEncrypt, Encoding.UTF8);
-        string decryptedString = srEncrypt.ReadToEnd();
-        srEncrypt.Close();
-        csEncrypt.Close();
-        msEncrypt.Close();
+        CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read);
+        StreamReader srDecrypt = new StreamReader(csDecrypt, Encoding.UTF8);
+        string decryptedString = srDecrypt.ReadToEnd();
+        srDecrypt.Close();
+        csDecrypt.Close();
+        msDecrypt.Close();
         return decryptedString;
     }
 
