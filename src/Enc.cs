@@ -41,7 +41,7 @@ public class Enc
         csEncrypt.Write(bytes, 0, bytes.Length);
         csEncrypt.FlushFinalBlock();
 
-        // 暗号化されたデータをbyte配列として取得し、base64にcode
+        // 暗号化されたデータをbyte配列として取得し、base64に変換
         byte[] outBuff = msEncrypt.ToArray();
         csEncrypt.Close();
         msEncrypt.Close();
